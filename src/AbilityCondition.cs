@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public abstract class AbilityCondition : MonoBehaviour { 
+   public abstract float CheckCondition();
+   public abstract void Use();
+}

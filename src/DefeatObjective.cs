@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class DefeatObjective : Objective
+{
+    public BasicUnit boss;
+
+    public override string GetCompletionString()
+    {
+        return "Boss: " + boss.hp + "/" + boss.maxHp;
+    }
+
+    public override string GetObjectiveString()
+    {
+        return "Defeat The Boss!";
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class FloatToTimeString {
+    public static string Convert(float num)
+    {
+        string returnable;
+        float microsec = num % 60;
+        returnable = (int)num / 60 + ":";
+
+        if(microsec < 10)
+        {
+            returnable += "0";
+        }
+
+        returnable += microsec.ToString("0.00");
+
+        return returnable;
+    }
+}
