@@ -13,4 +13,14 @@ public class DefeatObjective : Objective
     {
         return "Defeat The Boss!";
     }
+
+    void Update()
+    {
+        if (boss.isDead && !isCompleted)
+        {
+            isCompleted = true;
+
+            OnObjectiveComplete?.Invoke();
+        }
+    }
 }

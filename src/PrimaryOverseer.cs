@@ -43,6 +43,7 @@ public class PrimaryOverseer : MonoBehaviour
             objective.OnObjectiveComplete += CheckObjectives;
             objective.OnObjectiveFailed += CheckObjectives;
         }
+        hero.OnDeath += () => GameOver(false);
     }
 
     private void CheckObjectives()

@@ -1,0 +1,5 @@
+public enum Affinity
+{
+    Player,
+    Enemy
+}
