@@ -17,13 +17,7 @@ public static class Play
     // the scene that the game's own SceneChanger loads.
     public static void Start(string scene = null, bool keepSave = false)
     {
-        foreach (Transform t in Object.FindObjectsOfType<Transform>())
-            Object.Destroy(t.gameObject);
-        EngineLoop.Step(Program.Frame);
-        Time.timeScale = 1;
-        if (!keepSave)
-            PlayerPrefs.DeleteAll();
-        UnityEngine.Random.InitState(7);
+        Clear(keepSave);
         SceneManager.sceneBuilder = Scenes.Build;
         SceneManager.LoadScene("Entrance");
         Program.Wait(0.04f);
@@ -33,6 +27,18 @@ public static class Play
             SceneChanger.instance.LoadScene(scene);
             Program.Wait(0.04f);
         }
+    }
+
+    // An empty world, for the rules tried on a few objects.
+    public static void Clear(bool keepSave = false)
+    {
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
+            Object.Destroy(t.gameObject);
+        EngineLoop.Step(Program.Frame);
+        Time.timeScale = 1;
+        if (!keepSave)
+            PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
     }
 
     public static void Run(params string[] command) => Program.Run(command);

@@ -20,6 +20,8 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+                return;
             if (mode == ForceMode2D.Impulse)
                 velocity += force / mass;
             else
@@ -28,6 +30,8 @@ namespace UnityEngine
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+                return;
             if (mode == ForceMode2D.Impulse)
                 angularVelocity += torque / mass;
             else
