@@ -75,7 +75,7 @@ public static class Scenes
         Add<SceneChanger>("SceneChanger");
         var store = Add<DataStore>("DataStore");
         store.selectedScene = "M1";
-        store.priceList = Upgrades.Select(u => new IntSeriesData { seriesName = u, numbers = new List<int> { 100, 200, 400, 800, 1600, 0 } }).ToList();
+        store.priceList = Upgrades.Select(u => new IntSeriesData { seriesName = u, numbers = new List<int> { 100, 200, 400, 800, 1600, 3200 } }).ToList();
         for (int level = 0; level <= MaxLevel; level++)
         {
             store.spriteSets.Add(Sprites("megastar" + level, "Torso", "Legs"));

@@ -139,7 +139,7 @@ public class DataCarrier : MonoBehaviour
     {
         IntNamedData high = highs.Find(f => f.name == highName);
 
-        if(newHigh > high.data)
+        if((int)newHigh > high.data)
         {
             high.data = (int)newHigh;
             SaveData();

@@ -56,9 +56,8 @@ public class HeroTests
         Assert.Equal(-3, Play.Find<CameraFollow>().offset.x);
         Assert.All(Object.FindObjectsOfType<Bullet>().Where(b => b.affinity == Affinity.Player), b => Assert.True(b.body.velocity.x < 0));
         Play.Run("release", "ShootStick");
-        int shots = Object.FindObjectsOfType<Bullet>().Length;
-        Play.Wait(0.5f);
-        Assert.True(Object.FindObjectsOfType<Bullet>().Length <= shots);
+        Play.Wait(2.1f);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Bullet>(), b => b.affinity == Affinity.Player);
     }
 
     [Fact]

@@ -70,10 +70,11 @@ public class JobTests
         Assert.Equal("megastar1/Torso", ShopOverseer.instance.upgrader.mainSprites[0].sprite.name);
 
         DataCarrier.instance.upgradesD["boost"].data = 5;
+        DataCarrier.instance.AddCurrency("credits", 9000);
         ShopOverseer.instance.LoadData();
         Assert.Equal("MAX", Play.Text("boostPrice"));
         Play.Run("click", "boost", "Buy");
-        Assert.Equal(new[] { 5, 400 }, new[] { Play.Data("boost"), Play.Data("credits") });
+        Assert.Equal(new[] { 5, 9400 }, new[] { Play.Data("boost"), Play.Data("credits") });
 
         Play.Run("click", "rocket", "Equip");
         Assert.Equal("rocket", DataCarrier.instance.equippedD["power"].data);
@@ -100,6 +101,8 @@ public class JobTests
         Play.Run("drag", "ShootStick", "1", "0");
         Play.Wait(2.5f);
         Assert.True(PrimaryOverseer.instance.kills > 0);
+        hero.TakeDamage(15);
+        Play.Wait(0.02f);
         Assert.Equal(hero.hp / hero.maxHp, Play.Find<ObjectBarDisplay>().bar.localScale.x, 3);
     }
 
@@ -110,12 +113,13 @@ public class JobTests
         Play.Run("drag", "ShootStick", "1", "0");
         string shown = Play.Output(() =>
         {
-            while (GameObject.Find("MissionTitle") == null)
+            for (int frame = 0; frame < 1000 && GameObject.Find("MissionTitle") == null; frame++)
                 Play.Wait(0.02f);
         });
         Assert.Contains("[ad] interstitial shown", shown);
+        Play.Wait(0.3f);
         Assert.Null(GameObject.Find("Buttons"));
-        Play.Wait(0.6f);
+        Play.Wait(0.3f);
         Assert.NotNull(GameObject.Find("Buttons"));
         Assert.Equal("Mission Success", Play.Text("MissionTitle"));
         Assert.Equal("200 Credits", Play.Text("BonusAmount"));
