@@ -21,11 +21,7 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition { Top, Bottom }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
@@ -63,7 +59,7 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             Debug.Log("[ad] rewarded video shown");
-            EngineLoop.later.Add(() => OnAdRewarded?.Invoke(this, new Reward { Type = "credits", Amount = 1 }));
+            EngineLoop.later.Add(() => OnAdRewarded?.Invoke(this, new Reward()));
         }
     }
 }

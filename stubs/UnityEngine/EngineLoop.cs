@@ -39,7 +39,6 @@ namespace UnityEngine
             frame++;
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
             Action[] calls = later.ToArray();
             later.Clear();
             foreach (Action call in calls)

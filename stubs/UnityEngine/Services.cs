@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, unscaledDeltaTime;
         public static float timeScale = 1;
     }
 
@@ -48,7 +48,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("Open URL: " + url);
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
