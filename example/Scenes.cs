@@ -197,7 +197,7 @@ public static class Scenes
         return launch;
     }
 
-    static Ability Power(Transform parent, string name, AbilityCondition condition, AbilityAction action)
+    static Ability Power(string name, AbilityCondition condition, AbilityAction action)
     {
         var ability = action.gameObject.AddComponent<Ability>();
         ability.abilityName = name;
@@ -349,7 +349,7 @@ public static class Scenes
         upgrader.shieldPower.initialScale = new Vector3(0.1f, 0.1f, 1);
         upgrader.shieldPower.activeScale = Vector3.one;
         upgrader.shieldPower.scaleDuration = 0.2f;
-        upgrader.shieldAbility = Power(hero.transform, "shield", upgrader.shieldCd, upgrader.shieldPower);
+        upgrader.shieldAbility = Power("shield", upgrader.shieldCd, upgrader.shieldPower);
 
         upgrader.boostCd = Add<CooldownCondition>("Boost", hero.transform);
         upgrader.boostPower = upgrader.boostCd.gameObject.AddComponent<CooldownModAction>();
@@ -357,7 +357,7 @@ public static class Scenes
         upgrader.boostPower.modifier = 0.5f;
         upgrader.boostPower.modEffect = Obj("BoostEffect", body);
         upgrader.boostPower.modEffect.SetActive(false);
-        upgrader.boostAbility = Power(hero.transform, "boost", upgrader.boostCd, upgrader.boostPower);
+        upgrader.boostAbility = Power("boost", upgrader.boostCd, upgrader.boostPower);
 
         var energy = Add<UnitResource>("Energy", hero.transform);
         energy.resourceName = "energy";
@@ -381,7 +381,7 @@ public static class Scenes
         upgrader.rocketPower.singleLaunch = launcher;
         upgrader.rocketPower.launchInterval = 0.1f;
         upgrader.rocketPower.directionalRefs = new List<Transform> { Obj("RocketRef1", body, -0.5f, 0.5f).transform, Obj("RocketRef2", body, -0.2f, 0.2f).transform };
-        upgrader.rocketAbility = Power(hero.transform, "rocket", cost, upgrader.rocketPower);
+        upgrader.rocketAbility = Power("rocket", cost, upgrader.rocketPower);
 
         var anim = hero.AddComponent<PlayerAnimationControl>();
         anim.anim = hero.AddComponent<Animator>();
