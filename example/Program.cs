@@ -36,6 +36,12 @@ public static class Program
             switch (words[0])
             {
                 case "click":
+                    CanvasGroup button = words.Length > 3 ? GameObject.Find(words[3])?.GetComponent<CanvasGroup>() : null;
+                    if (button != null && !button.interactable)
+                    {
+                        Console.WriteLine(words[3] + " is disabled: the click is refused");
+                        return;
+                    }
                     Find(words[1])?.SendMessage(words[2], words.Length > 3 ? words[3] : null);
                     break;
                 case "drag":

@@ -52,6 +52,7 @@ public class JobTests
     public void ShopSellsUpgradesEquipsPowersAndPaysForAVideo()
     {
         Play.Start();
+        DataCarrier.instance.SetMission("M3", 1);
         Play.Run("click", "EntranceOverseer", "LevelSelect");
         Play.Run("click", "LevelSelectOverseer", "SetMission", "M3");
         Assert.Equal("Mission 03", Play.Text("Mission"));
