@@ -83,5 +83,6 @@ public class AdsManager : MonoBehaviour
     public void ShowInterstitial()
     {
         interstitial.Show();
+        RequestInterstitial();
     }
 }

@@ -4,6 +4,11 @@ public class Cleanup : MonoBehaviour
 {
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        if(collision.attachedRigidbody == null)
+        {
+            return;
+        }
+
         if(collision.attachedRigidbody.gameObject.GetComponent<BasicUnit>() != null)
         {
             collision.attachedRigidbody.gameObject.GetComponent<BasicUnit>().TakeDamage(9999);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class DataCarrier : MonoBehaviour
@@ -17,6 +18,10 @@ public class DataCarrier : MonoBehaviour
     public Dictionary<string, IntNamedData> upgradesD = new Dictionary<string, IntNamedData>();
     public Dictionary<string, IntNamedData> highsD = new Dictionary<string, IntNamedData>();
 
+    // The values the scene sets, before LoadData overwrites them: WipeData falls back to these.
+    private Dictionary<IntNamedData, int> intDefaults = new Dictionary<IntNamedData, int>();
+    private Dictionary<StringNamedData, string> stringDefaults = new Dictionary<StringNamedData, string>();
+
     public static DataCarrier instance;
 
     private void Awake()
@@ -25,6 +30,16 @@ public class DataCarrier : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(gameObject);
+
+            foreach (IntNamedData item in currencies.Concat(missionProgress).Concat(highs).Concat(upgrades))
+            {
+                intDefaults.Add(item, item.data);
+            }
+
+            foreach (StringNamedData item in equippedItems)
+            {
+                stringDefaults.Add(item, item.data);
+            }
 
             LoadData();
             DictionarySetup();
@@ -218,6 +233,16 @@ public class DataCarrier : MonoBehaviour
     public void WipeData()
     {
         PlayerPrefs.DeleteAll();
+
+        foreach (KeyValuePair<IntNamedData, int> item in intDefaults)
+        {
+            item.Key.data = item.Value;
+        }
+
+        foreach (KeyValuePair<StringNamedData, string> item in stringDefaults)
+        {
+            item.Key.data = item.Value;
+        }
 
         LoadData();
     }

@@ -4,6 +4,7 @@ public class FloatToTimeString {
     public static string Convert(float num)
     {
         string returnable;
+        num = Mathf.Round(num * 100) / 100;
         float microsec = num % 60;
         returnable = (int)num / 60 + ":";
 

@@ -7,6 +7,7 @@ public class HealthPickup : MonoBehaviour
     public Color messageColor;
 
     public GameObject effect;
+    private bool taken;
 
     /// <summary>
     /// Whenever a rigidbody enters the trigger, it will undergo a series of checks that will determine if it 
@@ -30,8 +31,9 @@ public class HealthPickup : MonoBehaviour
 
         // With the wrong affinity or an invulnerable unit, the pickup stays in place for another
         // unit to take.
-        if(entering.affinity == affinity && !entering.isInvulnerable)
+        if(entering.affinity == affinity && !entering.isInvulnerable && !taken)
         {
+            taken = true;
             entering.GainHealth(healthAmount);
             // The message shows the configured amount, not what the unit actually gained.
             MessageManager.Instance.DisplayMessage(transform.position,

@@ -9,6 +9,7 @@ public class ResourcePickup : MonoBehaviour
     public Color messageColor;
 
     public GameObject effect;
+    private bool taken;
 
     /// <summary>
     /// Whenever a rigidbody enters the trigger, it will undergo a series of checks that will determine if it 
@@ -31,20 +32,21 @@ public class ResourcePickup : MonoBehaviour
         // Searches the whole hierarchy under the rigidbody, so resources on child objects are
         // included.
         List<UnitResource> resourceList = new List<UnitResource>(collision.attachedRigidbody.GetComponentsInChildren<UnitResource>());
+        resourceList.RemoveAll(r => r.resourceName != resourceName);
 
-        // A unit with no UnitResource at all never consumes the pickup.
+        // A unit with no UnitResource of that name never consumes the pickup.
         if(resourceList.Count == 0)
         {
             return;
         }
 
         // There is no invulnerability check here, unlike the health pickup.
-        if(entering.affinity == affinity)
+        if(entering.affinity == affinity && !taken)
         {
+            taken = true;
             foreach(UnitResource resource in resourceList)
             {
-                // Every resource with a matching name gains the full amount. If none match, the
-                // pickup is still consumed and the message still shown.
+                // Every resource with a matching name gains the full amount.
                 if(resource.resourceName == resourceName)
                 {
                     resource.GainResource(resourceAmount);

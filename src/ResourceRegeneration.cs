@@ -21,6 +21,11 @@ public class ResourceRegeneration : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if(target == null)
+        {
+            return;
+        }
+
         // Scaled by deltaTime, so regenRate is per second: 5 at a 0.02 s frame adds 0.1.
         // GainResource caps at maxAmount.
         target.GainResource(regenRate * Time.deltaTime);

@@ -134,6 +134,7 @@ public class ShopOverseer : MonoBehaviour
     {
         videoButton.alpha = 1;
         videoButton.interactable = true;
+        AdsManager.instance.rewardBasedVideo.OnAdRewarded -= AddMoney;
         AdsManager.instance.rewardBasedVideo.OnAdRewarded += AddMoney;
     }
 
@@ -145,5 +146,11 @@ public class ShopOverseer : MonoBehaviour
     public void ShowVideo()
     {
         AdsManager.instance.ShowVideo();
+    }
+
+    private void OnDestroy()
+    {
+        AdsManager.instance.rewardBasedVideo.OnAdLoaded -= ReadyVideoBtn;
+        AdsManager.instance.rewardBasedVideo.OnAdRewarded -= AddMoney;
     }
 }

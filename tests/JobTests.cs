@@ -132,7 +132,7 @@ public class JobTests
         SceneChanger.instance.LoadScene("M2");
         Play.Wait(3);
         PrimaryOverseer.instance.hero.transform.position = new Vector3(20, -5);
-        Play.Wait(2);
+        Assert.Contains("[ad] interstitial shown", Play.Output(() => Play.Wait(2)));
         Assert.True(PrimaryOverseer.instance.hero.isDead);
         Assert.Equal("Mission Failed", Play.Text("MissionTitle"));
         Assert.Equal(Color.red, GameObject.Find("MissionTitle").GetComponent<Text>().color);
@@ -218,6 +218,8 @@ public class JobTests
         Assert.False(DataCarrier.instance.AddGame());
 
         DataCarrier.instance.WipeData();
+        Assert.Equal(new[] { 0, 1, 0, 0, 0 }, new[] { "credits", "M1", "M2", "damage", "endless" }.Select(Play.Data));
+        Assert.Equal("shield", DataCarrier.instance.equippedD["power"].data);
         Assert.False(File.Exists("PlayerPrefs.txt"));
         Assert.Equal(-1, PlayerPrefs.GetInt("credits", -1));
     }

@@ -1,6 +1,7 @@
 // Stand-in for Google's mobile ads SDK (GoogleMobileAds.Api), not its code: no ad service. The banner
-// and interstitial write what they show or hide; the rewarded video raises OnAdLoaded after a load, and
-// OnAdRewarded after Show of a loaded video, each on the next frame, never inside the call.
+// and interstitial write what they show or hide; an interstitial shows once a load, as the SDK's does.
+// The rewarded video raises OnAdLoaded after a load, and OnAdRewarded after Show of a loaded video,
+// each on the next frame, never inside the call.
 using System;
 using UnityEngine;
 
@@ -34,10 +35,18 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
+        bool loaded;
         public InterstitialAd(string adUnitId) { }
 
-        public void LoadAd(AdRequest request) { }
-        public void Show() => Debug.Log("[ad] interstitial shown");
+        public void LoadAd(AdRequest request) => EngineLoop.later.Add(() => loaded = true);
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Debug.Log("[ad] interstitial shown");
+        }
     }
 
     public class RewardBasedVideoAd

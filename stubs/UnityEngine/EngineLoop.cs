@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop, not Unity's code: the host steps frames (physics, Start, Update,
-// coroutines, Invoke, LateUpdate, then the end-of-frame destroys and scene load); Awake runs when an
-// object is first active; Instantiate clones an object tree with its serialized fields, as Unity does.
+// coroutines, Invoke, LateUpdate, then the end-of-frame destroys, with OnDestroy, and scene load); Awake
+// runs when an object is first active; Instantiate clones an object tree with its serialized fields, as
+// Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,6 +109,8 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
             if (o is GameObject go)
             {
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToArray())
+                    Call(b, "OnDestroy");
                 objects.Remove(go);
                 go.transform.parentT?.children.Remove(go.transform);
                 foreach (Transform child in go.transform.children.ToArray())

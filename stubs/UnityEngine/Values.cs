@@ -91,6 +91,7 @@ namespace UnityEngine
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Min(float a, float b) => System.Math.Min(a, b);
         public static float Max(float a, float b) => System.Math.Max(a, b);
+        public static float Round(float f) => (float)System.Math.Round(f);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Clamp01(float value) => System.Math.Clamp(value, 0, 1);
