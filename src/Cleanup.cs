@@ -6,6 +6,7 @@ public class Cleanup : MonoBehaviour
     {
         if(collision.attachedRigidbody == null)
         {
+            Destroy(collision.gameObject);
             return;
         }
 
