@@ -5,15 +5,15 @@ public class FloatToTimeString {
     {
         string returnable;
         num = Mathf.Round(num * 100) / 100;
-        float microsec = num % 60;
+        float seconds = num % 60;
         returnable = (int)num / 60 + ":";
 
-        if(microsec < 10)
+        if(seconds < 10)
         {
             returnable += "0";
         }
 
-        returnable += microsec.ToString("0.00");
+        returnable += seconds.ToString("0.00");
 
         return returnable;
     }
