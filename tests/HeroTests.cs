@@ -17,7 +17,7 @@ public class HeroTests
         for (int i = 0; i < levels.Length; i++)
             DataCarrier.instance.AddUpgrade(Scenes.Upgrades[i], levels[i]);
         SceneChanger.instance.LoadScene("M1");
-        Play.Wait(0.04f);
+        Play.Wait(2 * Program.Frame);
         enemyPrefab = Play.Find<EnemySpawner>().enemies[0].obj;
         Object.Destroy(Play.Find<EnemySpawner>().gameObject);
         return Play.Find<PlayerUpgrader>();

@@ -70,12 +70,12 @@ public class JobTests
         Assert.Equal("200", Play.Text("healthPrice"));
         Assert.Equal("megastar1/Torso", ShopOverseer.instance.upgrader.mainSprites[0].sprite.name);
 
-        DataCarrier.instance.upgradesD["boost"].data = 5;
+        DataCarrier.instance.upgradesD["boost"].data = Scenes.MaxLevel;
         DataCarrier.instance.AddCurrency("credits", 9000);
         ShopOverseer.instance.LoadData();
         Assert.Equal("MAX", Play.Text("boostPrice"));
         Play.Run("click", "boost", "Buy");
-        Assert.Equal(new[] { 5, 9400 }, new[] { Play.Data("boost"), Play.Data("credits") });
+        Assert.Equal(new[] { Scenes.MaxLevel, 9400 }, new[] { Play.Data("boost"), Play.Data("credits") });
 
         Play.Run("click", "rocket", "Equip");
         Assert.Equal("rocket", DataCarrier.instance.equippedD["power"].data);
@@ -103,7 +103,7 @@ public class JobTests
         Play.Wait(2.5f);
         Assert.True(PrimaryOverseer.instance.kills > 0);
         hero.TakeDamage(15);
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.Equal(hero.hp / hero.maxHp, Play.Find<ObjectBarDisplay>().bar.localScale.x, 3);
     }
 
@@ -115,7 +115,7 @@ public class JobTests
         string shown = Play.Output(() =>
         {
             for (int frame = 0; frame < 1000 && GameObject.Find("MissionTitle") == null; frame++)
-                Play.Wait(0.02f);
+                Play.Wait(Program.Frame);
         });
         Assert.Contains("[ad] interstitial shown", shown);
         Play.Wait(0.3f);
@@ -184,7 +184,7 @@ public class JobTests
         foreach (var (button, scene) in new[] { ("Restart", "M1"), ("Shop", "Upgrades"), ("LevelSelect", "LevelSelect"), ("MainMenu", "Entrance") })
         {
             SceneChanger.instance.LoadScene("M1");
-            Play.Wait(0.04f);
+            Play.Wait(2 * Program.Frame);
             Play.Run("click", "PrimaryOverseer", "QuitGame");
             Play.Wait(2);
             Assert.Equal(0, Time.timeScale);

@@ -20,12 +20,12 @@ public static class Play
         Clear(keepSave);
         SceneManager.sceneBuilder = Scenes.Build;
         SceneManager.LoadScene("Entrance");
-        Program.Wait(0.04f);
+        Program.Wait(2 * Program.Frame);
         if (scene != null)
         {
             DataStore.instance.selectedScene = scene;
             SceneChanger.instance.LoadScene(scene);
-            Program.Wait(0.04f);
+            Program.Wait(2 * Program.Frame);
         }
     }
 

@@ -77,7 +77,7 @@ public class UnitTests
         foreach (BasicUnit unit in new[] { friend, first, second })
         {
             shot.transform.position = unit.transform.position;
-            Play.Wait(0.02f);
+            Play.Wait(Program.Frame);
         }
         Assert.Equal(new[] { 10f, 6f, 6f }, new[] { friend.hp, first.hp, second.hp });
         Assert.True(shot == null);
@@ -95,7 +95,7 @@ public class UnitTests
         {
             unit.hp = 5;
             unit.transform.position = new Vector3(50, 100);
-            Play.Wait(0.02f);
+            Play.Wait(Program.Frame);
             unit.transform.position = new Vector3(0, 200);
         }
         Assert.Equal(new[] { 5f, 5f, 10f }, new[] { enemy.hp, guarded.hp, hurt.hp });
@@ -115,10 +115,10 @@ public class UnitTests
             return resource;
         }).ToArray();
         empty.transform.position = new Vector3(60, 100);
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.True(refill != null);
         stocked.transform.position = new Vector3(60, 100);
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.Equal(new[] { 30f, 0f }, resources.Select(r => r.amount));
         Assert.True(refill == null);
     }
@@ -142,7 +142,7 @@ public class UnitTests
         ability.conditions.AddRange(new AbilityCondition[] { cost, cooldown });
         int uses = 0;
         ability.OnUse += () => uses++;
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.False(ability.Use());
         Assert.Equal(0.6f, ability.CanUseState(), 3);
         Assert.False(resource.UseResource(31));
@@ -172,16 +172,16 @@ public class UnitTests
         motor.moveSpd = 10;
         motor.fwdSpdAmp = 1;
         motor.maxSpd = 4;
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         body.velocity = new Vector2(3.9f, 0);
         motor.Forward();
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         motor.Forward();
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.Equal(4.1f, body.velocity.x, 3);
         body.velocity = new Vector2(0, 4);
         motor.MoveTo(new Vector2(100, 0));
-        Play.Wait(0.02f);
+        Play.Wait(Program.Frame);
         Assert.Equal(0, body.velocity.x);
         motor.autoStop = true;
         motor.stoppingPower = 5;
