@@ -66,7 +66,7 @@ public class JobTests
         Assert.Equal("500", Play.Text("Credits"));
         Play.Run("click", "health", "Buy");
         Assert.Equal(new[] { 1, 400 }, new[] { Play.Data("health"), Play.Data("credits") });
-        Assert.Equal("1/5", Play.Text("healthLevel"));
+        Assert.Equal("1/" + Scenes.MaxLevel, Play.Text("healthLevel"));
         Assert.Equal("200", Play.Text("healthPrice"));
         Assert.Equal("megastar1/Torso", ShopOverseer.instance.upgrader.mainSprites[0].sprite.name);
 
