@@ -76,11 +76,11 @@ public class PlayerUpgrader : MonoBehaviour
             // cooldown.
             shieldCd.cooldown = shieldPower.duration + 0.2f;
 
-            boostPower.duration = 15 + 2 * DataCarrier.instance.upgradesD["boost"].data; ;
+            boostPower.duration = 15 + 2 * DataCarrier.instance.upgradesD["boost"].data;
             boostCd.cooldown = boostPower.duration + 0.2f;
 
             // Rocket level 2 fires 14 projectiles.
-            rocketPower.projectileAmount = 10 + 2 * DataCarrier.instance.upgradesD["rocket"].data; ;
+            rocketPower.projectileAmount = 10 + 2 * DataCarrier.instance.upgradesD["rocket"].data;
         }
     }
 }
