@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// This skill can be put on anything that needs to move around, as long as it has a RigidBody2D somewhere in its hierarchy
+/// This skill can be put on anything that needs to move around, as long as it has a Rigidbody2D somewhere in its hierarchy
 /// </summary>
 public class Locomotor : MonoBehaviour
 {
